@@ -4,7 +4,6 @@ using Core.Loading;
 using Core.Messaging;
 using Pawn.Agents;
 using Pawn.Effects.Abilities;
-using Pawn.Effects.Senders;
 using Research.ConcreteObjectives;
 using Tracking;
 using UnityEngine;

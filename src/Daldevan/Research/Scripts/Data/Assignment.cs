@@ -1,5 +1,4 @@
 using Core.Loading;
-using Loadout.Inventory;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Localization;

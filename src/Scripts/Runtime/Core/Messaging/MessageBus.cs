@@ -1,0 +1,10 @@
+using System;
+
+namespace Core.Messaging
+{
+    public static class MessageBus
+    {
+        public static Action OnSceneLoading;
+        public static void InvokeOnSceneLoading() => OnSceneLoading?.Invoke();
+    }
+}

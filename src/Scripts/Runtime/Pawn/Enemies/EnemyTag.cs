@@ -1,0 +1,9 @@
+namespace Pawn.Enemies
+{
+    public enum EnemyTag
+    {
+        Regular,
+        Elite,
+        Boss,
+    }
+}

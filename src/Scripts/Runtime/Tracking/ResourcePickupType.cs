@@ -1,0 +1,10 @@
+namespace Tracking
+{
+    public enum ResourcePickupType
+    {
+        All,
+        Health,
+        Experience,
+        Currency,
+    }
+}

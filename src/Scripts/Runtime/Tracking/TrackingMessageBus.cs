@@ -1,0 +1,87 @@
+using System;
+using System.Collections.Generic;
+
+namespace Tracking
+{
+    public static class TrackingMessageBus
+    {
+        public static Action<int> EnemyLootCollected;
+        public static void InvokeEnemyLootCollected(int enemyLootType) => EnemyLootCollected?.Invoke(enemyLootType);
+        public static Action<ResourcePickupType> PickupCollected;
+        public static void InvokePickupCollected(ResourcePickupType resourcePickupType) => PickupCollected?.Invoke(resourcePickupType);
+        public static Action<ResourcePickupType, float> ResourceCollected;
+        public static void InvokeResourceCollected(ResourcePickupType resourceType, float value) => ResourceCollected?.Invoke(resourceType, value);
+        public static Action<int, bool, bool, bool> MissionCleared;
+        public static void InvokeMissionCleared(int level, bool hordeMode, bool nightMode, bool eliteMode) => MissionCleared?.Invoke(level, hordeMode, nightMode, eliteMode);
+        public static Action<IEnumerable<int>> EnemyKilled;
+        public static void InvokeEnemyKilled(IEnumerable<int> enemyTags) => EnemyKilled?.Invoke(enemyTags);
+        public static Action UnlockAugGatlingGun;
+        public static void InvokeUnlockAugGatlingGun() => UnlockAugGatlingGun?.Invoke();
+        public static Action UnlockAugRazorBlade;
+        public static void InvokeUnlockAugRazorBlade() => UnlockAugRazorBlade?.Invoke();
+        public static Action UnlockAugPlasmaCannon;
+        public static void InvokeUnlockAugPlasmaCannon() => UnlockAugPlasmaCannon?.Invoke();
+        public static Action UnlockAugSatelliteBomb;
+        public static void InvokeUnlockAugSatelliteBomb() => UnlockAugSatelliteBomb?.Invoke();
+        public static Action UnlockAugIonBarrier;
+        public static void InvokeUnlockAugIonBarrier() => UnlockAugIonBarrier?.Invoke();
+        public static Action UnlockAugCyberBurst;
+        public static void InvokeUnlockAugCyberBurst() => UnlockAugCyberBurst?.Invoke();
+        public static Action UnlockAugPhotonBlaster;
+        public static void InvokeUnlockAugPhotonBlaster() => UnlockAugPhotonBlaster?.Invoke();
+        public static Action UnlockAugLaserOrb;
+        public static void InvokeUnlockAugLaserOrb() => UnlockAugLaserOrb?.Invoke();
+        public static Action UnlockAugLightningGauntlet;
+        public static void InvokeUnlockAugLightningGauntlet() => UnlockAugLightningGauntlet?.Invoke();
+        public static Action UnlockAugMissileRain;
+        public static void InvokeUnlockAugMissileRain() => UnlockAugMissileRain?.Invoke();
+        public static Action UnlockAugProjectileSpeed;
+        public static void InvokeUnlockAugProjectileSpeed() => UnlockAugProjectileSpeed?.Invoke();
+        public static Action UnlockAugCooldown;
+        public static void InvokeUnlockAugCooldown() => UnlockAugCooldown?.Invoke();
+        public static Action UnlockAugMoveSpeed;
+        public static void InvokeUnlockAugMoveSpeed() => UnlockAugMoveSpeed?.Invoke();
+        public static Action UnlockAugPickupRange;
+        public static void InvokeUnlockAugPickupRange() => UnlockAugPickupRange?.Invoke();
+        public static Action UnlockAugXpMultiplier;
+        public static void InvokeUnlockAugXpMultiplier() => UnlockAugXpMultiplier?.Invoke();
+        public static Action UnlockAugCurrencyMultiplier;
+        public static void InvokeUnlockAugCurrencyMultiplier() => UnlockAugCurrencyMultiplier?.Invoke();
+        public static Action UnlockAugKnockback;
+        public static void InvokeUnlockAugKnockback() => UnlockAugKnockback?.Invoke();
+        public static Action UnlockAugRegeneration;
+        public static void InvokeUnlockAugRegeneration() => UnlockAugRegeneration?.Invoke();
+        public static Action UnlockAugDamage;
+        public static void InvokeUnlockAugDamage() => UnlockAugDamage?.Invoke();
+        public static Action UnlockAugDmgReduction;
+        public static void InvokeUnlockAugDmgReduction() => UnlockAugDmgReduction?.Invoke();
+        public static Action UnlockAugDuration;
+        public static void InvokeUnlockAugDuration() => UnlockAugDuration?.Invoke();
+        public static Action UnlockAugGetHitChance;
+        public static void InvokeUnlockAugGetHitChance() => UnlockAugGetHitChance?.Invoke();
+        public static Action UnlockAugCritChance;
+        public static void InvokeUnlockAugCritChance() => UnlockAugCritChance?.Invoke();
+        public static Action UnlockAugAOE;
+        public static void InvokeUnlockAugAOE() => UnlockAugAOE?.Invoke();
+        public static Action UnlockAugMaxHealth;
+        public static void InvokeUnlockAugMaxHealth() => UnlockAugMaxHealth?.Invoke();
+        public static Action UnlockSkillEnemyOneHitChance;
+        public static void InvokeUnlockSkillEnemyOneHitChance() => UnlockSkillEnemyOneHitChance?.Invoke();
+        public static Action UnlockSkillEnemySpeedReduction;
+        public static void InvokeUnlockSkillEnemySpeedReduction() => UnlockSkillEnemySpeedReduction?.Invoke();
+        public static Action UnlockSkillExtraDraftOptionChance;
+        public static void InvokeUnlockSkillExtraDraftOptionChance() => UnlockSkillExtraDraftOptionChance?.Invoke();
+        public static Action UnlockSkillHealthPackDropChance;
+        public static void InvokeUnlockSkillHealthPackDropChance() => UnlockSkillHealthPackDropChance?.Invoke();
+        public static Action UnlockSkillRedraft;
+        public static void InvokeUnlockSkillRedraft() => UnlockSkillRedraft?.Invoke();
+        public static Action UnlockSkillRevive;
+        public static void InvokeUnlockSkillRevive() => UnlockSkillRevive?.Invoke();
+        public static Action UnlockUltimateBarrage;
+        public static void InvokeUnlockUltimateBarrage() => UnlockUltimateBarrage?.Invoke();
+        public static Action UnlockUltimateFlameGrenade;
+        public static void InvokeUnlockUltimateFlameGrenade() => UnlockUltimateFlameGrenade?.Invoke();
+        public static Action UnlockUltimateOverdrive;
+        public static void InvokeUnlockUltimateOverdrive() => UnlockUltimateOverdrive?.Invoke();
+    }
+}

@@ -67,7 +67,7 @@ namespace Research.Tests
             var all = Asset<CollectResourceObjective>("Collect_All", ("resourceType", ResourcePickupType.All), ("targetAmount", 500));
             Track(currency, all);
 
-            TrackingMessageBus.InvokeResourceCollected(ResourcePickupType.Experience, 40f);
+            TrackingMessageBus.InvokeResourceCollected(ResourcePickupType.All, 40f);
             TrackingMessageBus.InvokeResourceCollected(ResourcePickupType.Currency, 120.7f);
 
             Assert.Equal(120, currency.Status);
@@ -80,14 +80,16 @@ namespace Research.Tests
             var any = Asset<CompleteMissionsObjective>("Missions_Any", ("targetAmount", 5));
             var paris = Asset<CompleteMissionsObjective>("Missions_Paris", ("mission", MissionId.Paris), ("targetAmount", 5));
             var berlin = Asset<CompleteMissionsObjective>("Missions_Berlin", ("mission", MissionId.Berlin), ("targetAmount", 5));
-            var modes = Asset<CompleteMissionsObjective>("Missions_Modes", ("hordeMode", true), ("nightMode", true), ("eliteMode", true), ("targetAmount", 5));
-            Track(any, paris, berlin, modes);
+            var horde = Asset<CompleteMissionsObjective>("Missions_Horde", ("hordeMode", true), ("targetAmount", 5));
+            var night = Asset<CompleteMissionsObjective>("Missions_Night", ("nightMode", true), ("targetAmount", 5));
+            var elite = Asset<CompleteMissionsObjective>("Missions_Elite", ("eliteMode", true), ("targetAmount", 5));
+            Track(any, paris, berlin, horde, night, elite);
 
-            TrackingMessageBus.InvokeMissionCleared((int)MissionId.Paris, true, true, false);
-            Assert.Equal(new[] { 1, 1, 0, 0 }, new[] { any.Status, paris.Status, berlin.Status, modes.Status });
+            TrackingMessageBus.InvokeMissionCleared((int)MissionId.Paris, false, true, false);
+            Assert.Equal(new[] { 1, 1, 0, 0, 1, 0 }, new[] { any.Status, paris.Status, berlin.Status, horde.Status, night.Status, elite.Status });
 
-            TrackingMessageBus.InvokeMissionCleared((int)MissionId.Berlin, true, true, true);
-            Assert.Equal(new[] { 2, 1, 1, 1 }, new[] { any.Status, paris.Status, berlin.Status, modes.Status });
+            TrackingMessageBus.InvokeMissionCleared((int)MissionId.Berlin, true, false, true);
+            Assert.Equal(new[] { 2, 1, 1, 1, 1, 1 }, new[] { any.Status, paris.Status, berlin.Status, horde.Status, night.Status, elite.Status });
         }
 
         [Fact]
